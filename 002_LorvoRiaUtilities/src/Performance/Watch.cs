@@ -1,0 +1,73 @@
+/*
+ * Measures elapsed time as milliseconds since midnight on the local clock. StartTimer and Stop
+ * record the current time of day, and GetTime reports the difference in seconds as a string.
+ */
+using System;
+
+namespace LorvoRia.Utilities.Performance {
+	public class Watch {
+		#region Properties
+
+		private int _StartTime;
+		private int _StopTime;
+
+		private int StartTime {
+			get { return _StartTime; }
+			set { _StartTime = value; }
+		}
+
+		private int StopTime {
+			get { return _StopTime; }
+			set { _StopTime = value; }
+		}
+
+		#endregion Properties
+		public Watch() {
+			StartTime = 0;
+			StopTime = 0;
+		}
+
+		public void StartTimer() {
+			_StartTime =
+				System.DateTime.Now.Hour * 60 * 60 * 1000 +
+				System.DateTime.Now.Minute * 60 * 1000 +
+				System.DateTime.Now.Second * 1000 +
+				System.DateTime.Now.Millisecond;
+		}
+
+		public void Stop() {
+			_StopTime =
+				System.DateTime.Now.Hour * 60 * 60 * 1000 +
+				System.DateTime.Now.Minute * 60 * 1000 +
+				System.DateTime.Now.Second * 1000 +
+				System.DateTime.Now.Millisecond;
+		}
+
+		public void Reset() {
+			StartTime = System.DateTime.Now.Millisecond;
+			StopTime = System.DateTime.Now.Millisecond;
+		}
+
+		public string GetTime() {
+			int iNow;
+			float fElapsed;
+			DateTime dtNow = System.DateTime.Now;
+
+			iNow = dtNow.Hour * 60 * 60 * 1000 +
+				   System.DateTime.Now.Minute * 60 * 1000 +
+				   System.DateTime.Now.Second * 1000 +
+				   System.DateTime.Now.Millisecond;
+
+			// A StopTime of 0 means Stop has not been called, so the time elapsed up to now is
+			// returned. Example: a start at 10:00:00.250 is 36000250 ms; stopping at 10:00:01.750
+			// gives 36001750, so the result is 1.5.
+			if (StopTime == 0) {
+				fElapsed = (iNow - StartTime) / 1000.0f;
+			}
+			else {
+				fElapsed = (StopTime - StartTime) / 1000.0f;
+			}
+			return fElapsed.ToString();
+		}
+	}
+}
