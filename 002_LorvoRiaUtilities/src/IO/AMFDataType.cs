@@ -11,6 +11,7 @@ namespace LorvoRia.Utilities.IO
 		Null = 5,
 		Reference = 7,
 		MixedArray = 8,
+		ObjectEnd = 9,
 		Array = 10,
 		Date = 11,
 		LongString = 12,

@@ -12,6 +12,10 @@ namespace LorvoRia.Utilities.IO
 		/// <summary>
 		/// The most significant byte (MSB) value is at the lowest address.
 		/// </summary>
-		BigEndian
+		BigEndian,
+		/// <summary>
+		/// The reader's own order; a BinaryReader always reads little-endian.
+		/// </summary>
+		Indifferent = LittleEndian
 	}
 }

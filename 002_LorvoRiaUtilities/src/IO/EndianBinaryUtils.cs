@@ -16,9 +16,8 @@ namespace LorvoRia.Utilities.IO
             if (byteOrder == ByteOrder.Indifferent)
                 return reader.ReadBytes(fieldBytes);
 
-            // Any order other than Indifferent fills the array from the last slot back, which
-            // reverses the bytes; unlike reader.ReadBytes, ReadByte throws at end of stream
-            // instead of returning fewer bytes.
+            // BigEndian fills the array from the last slot back, which reverses the bytes; unlike
+            // reader.ReadBytes, ReadByte throws at end of stream instead of returning fewer bytes.
             for (int i = fieldBytes - 1; i > -1; i--)
                 resultBytes[i] = reader.ReadByte();
 
@@ -30,9 +29,9 @@ namespace LorvoRia.Utilities.IO
             if (byteOrder == ByteOrder.Indifferent)
                 return reader.ReadInt32();
 
-            // Every order other than Indifferent is passed on as BigEndian, so the bytes are
-            // always reversed, and BitConverter then reads them in machine order: on a
-            // little-endian machine, stream bytes 00 00 01 02 become {02,01,00,00} and give 258.
+            // Indifferent is LittleEndian, so only BigEndian gets here: its bytes are reversed,
+            // and BitConverter then reads them in machine order: on a little-endian machine,
+            // stream bytes 00 00 01 02 become {02,01,00,00} and give 258.
             return BitConverter.ToInt32(ReadBytes(reader, 4, ByteOrder.BigEndian), 0);
         }
 

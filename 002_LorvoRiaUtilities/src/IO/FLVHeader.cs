@@ -160,7 +160,7 @@ namespace LorvoRia.Utilities.IO {
 			int arraylen = EndianBinaryUtils.ReadInt32(br, ByteOrder.BigEndian);
 			// Capping the capacity by the bytes left keeps a corrupt count from reserving a huge
 			// dictionary up front.
-			int capacity = (int)Math.Min((long)arraylen, RemainingBytes(br));
+			int capacity = (int)System.Math.Min((long)arraylen, RemainingBytes(br));
 			Dictionary<string, object> pairs = new Dictionary<string, object>(capacity/*initial capacity*/);
 			for (int x = 0; x < arraylen; x++) {
 				string key = (string)this.ReadAMFString(br);
@@ -189,7 +189,7 @@ namespace LorvoRia.Utilities.IO {
 		}
 
 		private long RemainingBytes(BinaryReader br) {
-			return Math.Max(0L, br.BaseStream.Length - br.BaseStream.Position);
+			return System.Math.Max(0L, br.BaseStream.Length - br.BaseStream.Position);
 		}
 
 		private object ReadAMFDate(BinaryReader br) {
