@@ -133,7 +133,6 @@ namespace LorvoRia.Utilities.Images {
 		public virtual ImageFile ConvertTo(ImageFormat toFormat) {
 			byte[] convertedData = null;
 			ConvertImage(data, out convertedData, toFormat);
-			data = convertedData;
 			string strConvertedFilePath = FilePath.Replace(Path.GetExtension(FilePath), ImageTools.GetImageFormatExtension(toFormat));
 			return new ImageFile(strConvertedFilePath, convertedData);
 		}
