@@ -33,8 +33,9 @@ namespace LorvoRia.Utilities.IO {
 				file.Attributes = FileAttributes.Normal;
 			}
 			file.Delete();
-			// Polls every 100 ms while file.Exists reports true, with no upper limit on the wait.
-			while (file.Exists) {
+			// Polls every 100 ms while the file still exists, with no upper limit on the wait.
+			// FileInfo.Exists keeps the answer it cached before the delete, so the path is asked.
+			while (File.Exists(file.FullName)) {
 				Thread.Sleep(100);
 			}
 		}
@@ -75,8 +76,8 @@ namespace LorvoRia.Utilities.IO {
 				}
 			}
 			dir.Delete(recursive);
-			// Wait for the delete to finish
-			ThreadingUtils.SleepUntil(delegate { return !dir.Exists; }, 200, TimeSpan.FromSeconds(5));
+			// Wait for the delete to finish; DirectoryInfo.Exists would keep its cached answer.
+			ThreadingUtils.SleepUntil(delegate { return !Directory.Exists(dir.FullName); }, 200, TimeSpan.FromSeconds(5));
 		}
 
 		/// <summary>
