@@ -204,10 +204,10 @@ namespace LorvoRia.Utilities.IO
                 if (_IsActive && messageQueue.Count == 0)
                 {
                     Monitor.Enter(messageQueue);
-                    // Checking again under the lock avoids waiting after a message arrived between
-                    // the outer check and Monitor.Enter; Log cannot enqueue until Wait releases
-                    // the lock.
-                    if (this.messageQueue.Count == 0)
+                    // Checking again under the lock avoids waiting after a message arrived, or
+                    // EndLogging pulsed, between the outer check and Monitor.Enter; neither can
+                    // pulse until Wait releases the lock.
+                    if (_IsActive && this.messageQueue.Count == 0)
                         Monitor.Wait(messageQueue);
                     Monitor.Exit(messageQueue);
                 }
