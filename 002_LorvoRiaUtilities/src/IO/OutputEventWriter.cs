@@ -105,7 +105,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(bool value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -125,7 +125,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(decimal value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -135,7 +135,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(double value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -145,7 +145,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(float value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -155,7 +155,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(int value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -165,7 +165,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(long value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -175,7 +175,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(object value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -185,7 +185,7 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="buffer">The value to write</param>
 		public override void Write(char[] buffer)
 		{
-			base.Write(buffer);
+			base.Write(new string(buffer));
 			WriteEvent(this, new WriteEventArgs(new string(buffer)));
 		}
 
@@ -252,7 +252,7 @@ namespace LorvoRia.Utilities.IO
 		[CLSCompliant(false)]
 		public override void Write(uint value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -264,7 +264,7 @@ namespace LorvoRia.Utilities.IO
 		[CLSCompliant(false)]
 		public override void Write(ulong value)
 		{
-			base.Write(value);
+			base.Write(value.ToString());
 			WriteEvent(this, new WriteEventArgs(value.ToString()));
 		}
 
@@ -277,7 +277,7 @@ namespace LorvoRia.Utilities.IO
 		/// </summary>
 		public override void WriteLine()
 		{
-			base.WriteLine();
+			base.Write(NewLine);
 			FireWriteEventForLine(null);
 		}
 
@@ -288,7 +288,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(string value)
 		{
 			DoWriteTimeStamp();
-			base.Write(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -299,7 +299,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(int value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -310,7 +310,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(bool value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -321,7 +321,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(char value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -332,7 +332,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(char[] buffer)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(buffer);
+			base.Write(new string(buffer) + NewLine);
 			FireWriteEventForLine(new string(buffer));
 		}
 
@@ -345,7 +345,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(char[] buffer, int index, int count)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(buffer, index, count);
+			base.Write(new string(buffer, index, count) + NewLine);
 			FireWriteEventForLine(new string(buffer, index, count));
 		}
 
@@ -356,7 +356,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(decimal value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -367,7 +367,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(double value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -378,7 +378,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(float value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -389,7 +389,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(long value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -400,7 +400,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(object value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -412,7 +412,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(string format, object arg0)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(format, arg0);
+			base.Write(string.Format(format, arg0) + NewLine);
 			FireWriteEventForLine(string.Format(format, arg0));
 		}
 
@@ -425,7 +425,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(string format, object arg0, object arg1)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(format, arg0, arg1);
+			base.Write(string.Format(format, arg0, arg1) + NewLine);
 			FireWriteEventForLine(string.Format(format, arg0, arg1));
 		}
 
@@ -439,7 +439,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(string format, object arg0, object arg1, object arg2)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(format, arg0, arg1, arg2);
+			base.Write(string.Format(format, arg0, arg1, arg2) + NewLine);
 			FireWriteEventForLine(string.Format(format, arg0, arg1, arg2));
 		}
 
@@ -451,7 +451,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(string format, params object[] arg)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(format, arg);
+			base.Write(string.Format(format, arg) + NewLine);
 			FireWriteEventForLine(string.Format(format, arg));
 		}
 
@@ -464,7 +464,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(uint value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
@@ -477,7 +477,7 @@ namespace LorvoRia.Utilities.IO
 		public override void WriteLine(ulong value)
 		{
 			DoWriteTimeStamp();
-			base.WriteLine(value);
+			base.Write(value + NewLine);
 			FireWriteEventForLine(value);
 		}
 
