@@ -1,7 +1,8 @@
 /*
  * Converts a Targa file to PNG: Example.exe [--sage] input.tga output.png. With --sage the file
- * is loaded as a SageTgaFile, so the picture comes out flipped top to bottom. A missing input or
- * an existing output prints the library's message and exits with 1.
+ * is loaded as a SageTgaFile, so the picture comes out flipped top to bottom. A missing input, an
+ * existing output, an empty path or a file that is not a Targa image prints the library's message
+ * and exits with 1.
  */
 using System;
 using System.Drawing.Imaging;
@@ -24,8 +25,9 @@ namespace Example {
 				// WriteToFile creates a new file, so an existing output throws IOException.
 				tga.ConvertTo(ImageFormat.Png).WriteToFile(outputPath);
 			}
-			catch (IOException e) {
-				Console.Error.WriteLine(e.Message);
+			catch (Exception e) when (e is IOException || e is ArgumentException) {
+				// An ArgumentException's message puts its parameter name on a second line.
+				Console.Error.WriteLine(e.Message.Replace(Environment.NewLine, " "));
 				return 1;
 			}
 			Console.WriteLine(outputPath);
