@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 using LorvoRia.Utilities.IO;
 using Xunit;
 
@@ -30,10 +31,11 @@ namespace LorvoRia.Utilities.Tests.IO {
 			List<string> received = new List<string>();
 			Logger logger = new Logger(m => received.Add(m.Message));
 			logger.BeginLogging();
+			Thread.Sleep(100); // the dispatch thread is now waiting on the queue's monitor
 			logger.Abort();
 			Assert.False(logger.IsActive);
 			Thread.Sleep(100);
-			logger.Log("kept");
+			Assert.True(Task.Run(() => logger.Log("kept")).Wait(TimeSpan.FromSeconds(10)), "Log after Abort");
 			Thread.Sleep(100);
 			Assert.Empty(received);
 			logger.DispatchAllMessages();

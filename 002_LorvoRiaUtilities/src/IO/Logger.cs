@@ -203,13 +203,16 @@ namespace LorvoRia.Utilities.IO
                 // Wait until pulsed before retrying
                 if (_IsActive && messageQueue.Count == 0)
                 {
-                    Monitor.Enter(messageQueue);
-                    // Checking again under the lock avoids waiting after a message arrived, or
-                    // EndLogging pulsed, between the outer check and Monitor.Enter; neither can
-                    // pulse until Wait releases the lock.
-                    if (_IsActive && this.messageQueue.Count == 0)
-                        Monitor.Wait(messageQueue);
-                    Monitor.Exit(messageQueue);
+                    // lock releases the monitor when Abort ends the thread inside it, so Log can
+                    // still enqueue afterwards.
+                    lock (messageQueue)
+                    {
+                        // Checking again under the lock avoids waiting after a message arrived, or
+                        // EndLogging pulsed, between the outer check and taking the lock; neither
+                        // can pulse until Wait releases the lock.
+                        if (_IsActive && this.messageQueue.Count == 0)
+                            Monitor.Wait(messageQueue);
+                    }
                 }
             } while (_IsActive);
 
