@@ -44,8 +44,8 @@ namespace LorvoRia.Utilities.Performance {
 		}
 
 		public void Reset() {
-			StartTime = System.DateTime.Now.Millisecond;
-			StopTime = System.DateTime.Now.Millisecond;
+			// One reading of the clock, so a reset watch reads 0.
+			StartTime = StopTime = System.DateTime.Now.Millisecond;
 		}
 
 		public string GetTime() {
