@@ -58,6 +58,8 @@ namespace LorvoRia.Utilities.Tests.Images {
 			Assert.Equal(Path.Combine(folder, "a.bmp"), bmp.FilePath);
 			Assert.Equal((byte)'B', bmp.Data[0]);
 			Assert.Equal(png, image.Data);
+			Assert.Equal("a.bmp", new ImageFile("a", png).ConvertTo(ImageFormat.Bmp).FilePath);
+			Assert.Equal(Path.Combine("x.png", "a.bmp"), new ImageFile(Path.Combine("x.png", "a.png"), png).ConvertTo(ImageFormat.Bmp).FilePath);
 
 			Bitmap bitmap = image.AsBitmap();
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(0, 0).ToArgb());

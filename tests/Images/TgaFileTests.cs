@@ -92,6 +92,7 @@ namespace LorvoRia.Utilities.Tests.Images {
 				ImageFile png = tga.ConvertTo(ImageFormat.Png);
 				Assert.Equal(Path.ChangeExtension(path, ".png"), png.FilePath);
 				Assert.Equal(BottomLeft24, tga.Data);
+				Assert.Equal("noext.png", new TgaFile("noext", BottomLeft24).ConvertTo(ImageFormat.Png).FilePath);
 				Assert.Equal(new[] { Blue, White, Red, Green }, Pixels(new Bitmap(new MemoryStream(png.Data))));
 			}
 			finally {

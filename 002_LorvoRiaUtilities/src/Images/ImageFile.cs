@@ -108,7 +108,7 @@ namespace LorvoRia.Utilities.Images {
 		public void WriteToFile(string filePath, FileMode writeMode) {
 			// FileShare.None locks out other readers and writers while the bytes are written. The
 			// mode decides whether an existing file is replaced, appended to or causes a failure.
-			using (FileStream fs = new FileStream(filePath, writeMode, FileAccess.ReadWrite, FileShare.None)) {
+			using (FileStream fs = new FileStream(filePath, writeMode, FileAccess.Write, FileShare.None)) {
 				BinaryWriter bw = new BinaryWriter(fs);
 				try {
 					bw.Write(data);
@@ -133,7 +133,7 @@ namespace LorvoRia.Utilities.Images {
 		public virtual ImageFile ConvertTo(ImageFormat toFormat) {
 			byte[] convertedData = null;
 			ConvertImage(data, out convertedData, toFormat);
-			string strConvertedFilePath = FilePath.Replace(Path.GetExtension(FilePath), ImageTools.GetImageFormatExtension(toFormat));
+			string strConvertedFilePath = Path.ChangeExtension(FilePath, ImageTools.GetImageFormatExtension(toFormat));
 			return new ImageFile(strConvertedFilePath, convertedData);
 		}
 
@@ -144,15 +144,16 @@ namespace LorvoRia.Utilities.Images {
 		/// ArgumentException.
 		/// </summary>
 		private void ConvertImage(byte[] inImage, out byte[] outImage, ImageFormat imageFormat) {
-			MemoryStream inMs = new MemoryStream(inImage);
-			Image img = Image.FromStream(inMs);
-			MemoryStream outMs = new MemoryStream();
-			img.Save(outMs, imageFormat);
-			outImage = new byte[Convert.ToInt32(outMs.Length)];
-			// After Save the stream sits at its end, so it must be rewound before Read can copy
-			// anything.
-			outMs.Seek(0, System.IO.SeekOrigin.Begin);
-			outMs.Read(outImage, 0, Convert.ToInt32(outMs.Length));
+			using (MemoryStream inMs = new MemoryStream(inImage))
+			using (Image img = Image.FromStream(inMs))
+			using (MemoryStream outMs = new MemoryStream()) {
+				img.Save(outMs, imageFormat);
+				outImage = new byte[Convert.ToInt32(outMs.Length)];
+				// After Save the stream sits at its end, so it must be rewound before Read can copy
+				// anything.
+				outMs.Seek(0, System.IO.SeekOrigin.Begin);
+				outMs.Read(outImage, 0, Convert.ToInt32(outMs.Length));
+			}
 		}
 
 		#endregion
@@ -170,6 +171,8 @@ namespace LorvoRia.Utilities.Images {
 
 			ImageFile bmpData = ConvertTo(ImageFormat.Bmp);
 			memStream.Write(bmpData.data, 0, bmpData.data.Length);
+			// Rewinds after Write so the Bitmap reads from the first byte.
+			memStream.Seek(0, System.IO.SeekOrigin.Begin);
 
 			bmp = new Bitmap(memStream);
 			return bmp;

@@ -37,7 +37,7 @@ namespace LorvoRia.Utilities.Images {
 		public override ImageFile ConvertTo(ImageFormat toFormat) {
 			byte[] convertedData;
 
-			Bitmap bitma = AsBitmap();
+			using (Bitmap bitma = AsBitmap())
 			using (MemoryStream outMs = new MemoryStream()) {
 				bitma.Save(outMs, toFormat);
 				convertedData = new byte[Convert.ToInt32(outMs.Length)];
@@ -46,7 +46,7 @@ namespace LorvoRia.Utilities.Images {
 				outMs.Read(convertedData, 0, Convert.ToInt32(outMs.Length));
 			}
 			string strConvertedFilePath =
-				FilePath.Replace(Path.GetExtension(FilePath), ImageTools.GetImageFormatExtension(toFormat));
+				Path.ChangeExtension(FilePath, ImageTools.GetImageFormatExtension(toFormat));
 			return new ImageFile(strConvertedFilePath, convertedData);
 		}
 
