@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using LorvoRia.Utilities.IO;
@@ -20,9 +21,7 @@ namespace LorvoRia.Utilities.Tests.IO {
 			return result;
 		}
 
-		[Fact]
-		public void ReadsHeaderAndOnMetaData() {
-			MemoryStream ms = new MemoryStream();
+		private static BinaryWriter MetaTag(MemoryStream ms) {
 			BinaryWriter bw = new BinaryWriter(ms);
 			// Signature, version 1, audio and video flags, a header of 11 bytes with 2 extra.
 			bw.Write(Encoding.ASCII.GetBytes("FLV"));
@@ -31,6 +30,13 @@ namespace LorvoRia.Utilities.Tests.IO {
 			bw.Write(new byte[] { 0, 0, 0, 0, 18, 0, 1, 2, 0, 0, 3, 0, 0, 0, 0 });
 			bw.Write((byte)2);
 			bw.Write(AmfString("onMetaData"));
+			return bw;
+		}
+
+		[Fact]
+		public void ReadsHeaderAndOnMetaData() {
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter bw = MetaTag(ms);
 			bw.Write(new byte[] { 8, 0, 0, 0, 3 });
 			bw.Write(AmfString("duration"));
 			bw.Write(new byte[] { 0, 0x40, 0x29, 0, 0, 0, 0, 0, 0 });
@@ -54,6 +60,28 @@ namespace LorvoRia.Utilities.Tests.IO {
 			Assert.Equal("onMetaData", header.Event);
 			Assert.Equal(12.5, header.Metadata["duration"]);
 			Assert.Equal(true, header.Metadata["stereo"]);
+			Assert.Equal("abc", header.Metadata["encoder"]);
+		}
+
+		[Fact]
+		public void ObjectsAndArraysEndAtTheEmptyKeyMarker() {
+			MemoryStream ms = new MemoryStream();
+			// A mixed array that announces more entries than it holds, with an object as a value.
+			BinaryWriter bw = MetaTag(ms);
+			bw.Write(new byte[] { 8, 0, 0, 0, 9 });
+			bw.Write(AmfString("keyframes"));
+			bw.Write((byte)3);
+			bw.Write(AmfString("stereo"));
+			bw.Write(new byte[] { 1, 1, 0, 0, 9 });
+			bw.Write(AmfString("encoder"));
+			bw.Write((byte)2);
+			bw.Write(AmfString("abc"));
+			bw.Write(new byte[] { 0, 0, 9 });
+			File.WriteAllBytes(path, ms.ToArray());
+
+			FLVHeader header = new FLVHeader(path);
+			Assert.Equal(2, header.Metadata.Count);
+			Assert.Equal(true, ((Dictionary<string, object>)header.Metadata["keyframes"])["stereo"]);
 			Assert.Equal("abc", header.Metadata["encoder"]);
 		}
 

@@ -147,14 +147,26 @@ namespace LorvoRia.Utilities.IO {
 			return new string(chars);
 		}
 
+		/// <summary>
+		/// An object has no count: its key, type marker and value triples run up to an empty key
+		/// followed by the ObjectEnd marker.
+		/// </summary>
 		private object ReadAMFObject(BinaryReader br) {
-			object evt = this.ReadAMFData(br, AMFDataType.MixedArray);
-			return evt;
+			Dictionary<string, object> evt = new Dictionary<string, object>();
+			while (true) {
+				string key = (string)this.ReadAMFString(br);
+				AMFDataType dataType = (AMFDataType)br.ReadByte();
+				if (key.Length == 0 && dataType == AMFDataType.ObjectEnd) {
+					return evt;
+				}
+				evt.Add(key, this.ReadAMFData(br, dataType));
+			}
 		}
 
 		/// <summary>
 		/// Reads a 32-bit count, then up to that many key, type marker and value triples into a
-		/// dictionary; a repeated key throws ArgumentException from Add.
+		/// dictionary, stopping early at an empty key followed by the ObjectEnd marker; a repeated
+		/// key throws ArgumentException from Add.
 		/// </summary>
 		private object ReadAMFMixedArray(BinaryReader br) {
 			int arraylen = EndianBinaryUtils.ReadInt32(br, ByteOrder.BigEndian);
@@ -165,7 +177,7 @@ namespace LorvoRia.Utilities.IO {
 			for (int x = 0; x < arraylen; x++) {
 				string key = (string)this.ReadAMFString(br);
 				AMFDataType dataType = (AMFDataType)br.ReadByte();
-				if (key == null && dataType == AMFDataType.ObjectEnd) {
+				if (key.Length == 0 && dataType == AMFDataType.ObjectEnd) {
 					break;
 				}
 				pairs.Add(key, this.ReadAMFData(br, dataType));
