@@ -19,7 +19,7 @@ namespace LorvoRia.Utilities.Tests.Performance {
 		}
 
 		[Fact]
-		public void ResetReadsZero() {
+		public void ResetReadsZeroAndTheNextStartTimesAgain() {
 			// Reset keeps only the clock's milliseconds, so stay clear of a second's edges.
 			while (DateTime.Now.Millisecond < 10 || DateTime.Now.Millisecond > 990) Thread.Sleep(1);
 			Watch watch = new Watch();
@@ -27,6 +27,9 @@ namespace LorvoRia.Utilities.Tests.Performance {
 			Thread.Sleep(20);
 			watch.Reset();
 			Assert.Equal("0", watch.GetTime());
+			watch.StartTimer();
+			Thread.Sleep(100);
+			Assert.InRange(float.Parse(watch.GetTime()), 0.08f, 5f);
 		}
 	}
 }

@@ -28,19 +28,24 @@ namespace LorvoRia.Utilities.Performance {
 		}
 
 		public void StartTimer() {
+			// One reading of the clock for every part. A new start clears an earlier Stop or
+			// Reset, so GetTime reports the running time.
+			DateTime dtNow = System.DateTime.Now;
 			_StartTime =
-				System.DateTime.Now.Hour * 60 * 60 * 1000 +
-				System.DateTime.Now.Minute * 60 * 1000 +
-				System.DateTime.Now.Second * 1000 +
-				System.DateTime.Now.Millisecond;
+				dtNow.Hour * 60 * 60 * 1000 +
+				dtNow.Minute * 60 * 1000 +
+				dtNow.Second * 1000 +
+				dtNow.Millisecond;
+			_StopTime = 0;
 		}
 
 		public void Stop() {
+			DateTime dtNow = System.DateTime.Now;
 			_StopTime =
-				System.DateTime.Now.Hour * 60 * 60 * 1000 +
-				System.DateTime.Now.Minute * 60 * 1000 +
-				System.DateTime.Now.Second * 1000 +
-				System.DateTime.Now.Millisecond;
+				dtNow.Hour * 60 * 60 * 1000 +
+				dtNow.Minute * 60 * 1000 +
+				dtNow.Second * 1000 +
+				dtNow.Millisecond;
 		}
 
 		public void Reset() {
@@ -54,9 +59,9 @@ namespace LorvoRia.Utilities.Performance {
 			DateTime dtNow = System.DateTime.Now;
 
 			iNow = dtNow.Hour * 60 * 60 * 1000 +
-				   System.DateTime.Now.Minute * 60 * 1000 +
-				   System.DateTime.Now.Second * 1000 +
-				   System.DateTime.Now.Millisecond;
+				   dtNow.Minute * 60 * 1000 +
+				   dtNow.Second * 1000 +
+				   dtNow.Millisecond;
 
 			// A StopTime of 0 means Stop has not been called, so the time elapsed up to now is
 			// returned. Example: a start at 10:00:00.250 is 36000250 ms; stopping at 10:00:01.750
@@ -66,6 +71,10 @@ namespace LorvoRia.Utilities.Performance {
 			}
 			else {
 				fElapsed = (StopTime - StartTime) / 1000.0f;
+			}
+			// A negative difference means the interval spanned midnight, so one day is added back.
+			if (fElapsed < 0) {
+				fElapsed += 24 * 60 * 60;
 			}
 			return fElapsed.ToString();
 		}
