@@ -33,7 +33,9 @@ namespace LorvoRia.Utilities.IO.Web
             }
 
             Regex rowRegex = new Regex(rowMatchRegex, RegexOptions.IgnoreCase);
-            _RowRegexMatches = rowRegex.Matches(_htmlString, _htmlString.IndexOf(startIndicator) + startIndicator.Length);
+            // A page without startIndicator has no rows after it, so the search starts at its end.
+            int intStartIndex = _htmlString.IndexOf(startIndicator);
+            _RowRegexMatches = rowRegex.Matches(_htmlString, intStartIndex == -1 ? _htmlString.Length : intStartIndex + startIndicator.Length);
             _FieldRegex = new Regex(fieldMatchRegex, RegexOptions.IgnoreCase);
         }
 
@@ -48,10 +50,13 @@ namespace LorvoRia.Utilities.IO.Web
                 return null;
 
             Match RowRegexMatch = _RowRegexMatches[intLastMatchIndex + 1];
-            // A row with no field matches returns null here without advancing the row position, so
-            // the next call sees the same row.
+            // A row with no field matches is consumed and returns null, so the next call sees the
+            // next row.
             if (_FieldRegex.Matches(RowRegexMatch.Value).Count == 0)
+            {
+                intLastMatchIndex++;
                 return null;
+            }
 
             foreach (Match FieldMatch in _FieldRegex.Matches(RowRegexMatch.Value))
             {
