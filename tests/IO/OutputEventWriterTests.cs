@@ -15,12 +15,13 @@ namespace LorvoRia.Utilities.Tests.IO {
 			writer.Write('c');
 			writer.Write(5);
 			writer.Write(new[] { 'd' });
+			writer.Write((object)null);
 			writer.Write("{0}-{1}", 1, 2);
 			writer.WriteLine("line");
 			writer.WriteLine(7);
 			writer.WriteLine("{0}!", 8);
 			writer.WriteLine();
-			Assert.Equal(new[] { "ab", "c", "5", "d", "1-2", "line\n", "7\n", "8!\n", "\n" }, values);
+			Assert.Equal(new[] { "ab", "c", "5", "d", "", "1-2", "line\n", "7\n", "8!\n", "\n" }, values);
 			Assert.Equal("abc5d1-2line\n7\n8!\n\n", writer.ToString());
 		}
 

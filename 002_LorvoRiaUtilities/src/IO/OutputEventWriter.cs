@@ -175,8 +175,8 @@ namespace LorvoRia.Utilities.IO
 		/// <param name="value">The value to write</param>
 		public override void Write(object value)
 		{
-			base.Write(value.ToString());
-			WriteEvent(this, new WriteEventArgs(value.ToString()));
+			base.Write(Convert.ToString(value));
+			WriteEvent(this, new WriteEventArgs(Convert.ToString(value)));
 		}
 
 		/// <summary>
