@@ -223,7 +223,9 @@ namespace LorvoRia.Utilities.IO
             if (LoggingStopped != null)
                 LoggingStopped(this, new EventArgs());
 
-            dispatchThread = null;
+            // Clears the reference only while it is still this thread, so a BeginLogging that came
+            // after EndLogging keeps its new thread.
+            Interlocked.CompareExchange(ref dispatchThread, null, Thread.CurrentThread);
         }
 
         protected void DispatchMessageFromQueue()
