@@ -168,10 +168,16 @@ namespace LorvoRia.Utilities.IO.Web
             {
                 StreamReader sReader = new StreamReader(stream);
 
-                retVal = sReader.ReadToEnd();
-
-                sReader.Close();
-                stream.Close();
+                // Closing in finally also releases the response when reading it fails.
+                try
+                {
+                    retVal = sReader.ReadToEnd();
+                }
+                finally
+                {
+                    sReader.Close();
+                    stream.Close();
+                }
             }
 
             return retVal;
