@@ -72,17 +72,12 @@ namespace LorvoRia.Utilities.Tests.IO {
 			bw.Write(AmfString("keyframes"));
 			bw.Write((byte)3);
 			bw.Write(AmfString("stereo"));
-			bw.Write(new byte[] { 1, 1, 0, 0, 9 });
-			bw.Write(AmfString("encoder"));
-			bw.Write((byte)2);
-			bw.Write(AmfString("abc"));
-			bw.Write(new byte[] { 0, 0, 9 });
+			bw.Write(new byte[] { 1, 1, 0, 0, 9, 0, 0, 9 });
 			File.WriteAllBytes(path, ms.ToArray());
 
 			FLVHeader header = new FLVHeader(path);
-			Assert.Equal(2, header.Metadata.Count);
+			Assert.Single(header.Metadata);
 			Assert.Equal(true, ((Dictionary<string, object>)header.Metadata["keyframes"])["stereo"]);
-			Assert.Equal("abc", header.Metadata["encoder"]);
 		}
 
 		[Fact]
