@@ -63,9 +63,9 @@ namespace LorvoRia.Utilities.Performance {
 				   dtNow.Second * 1000 +
 				   dtNow.Millisecond;
 
-			// A StopTime of 0 means Stop has not been called, so the time elapsed up to now is
-			// returned. Example: a start at 10:00:00.250 is 36000250 ms; stopping at 10:00:01.750
-			// gives 36001750, so the result is 1.5.
+			// A StopTime of 0 means Stop has not been called since the start, so the time elapsed up
+			// to now is returned. Example: a start at 10:00:00.250 is 36000250 ms; stopping at
+			// 10:00:01.750 gives 36001750, so the result is 1.5.
 			if (StopTime == 0) {
 				fElapsed = (iNow - StartTime) / 1000.0f;
 			}
