@@ -197,7 +197,7 @@ namespace LorvoRia.Utilities
 		/// <param name="collection">Collection to search.</param>
 		/// <param name="match">Condition to search for.</param>
 		/// <returns>true if any elements in the collection match the condition; otherwise, false.</returns>
-		/// <remarks>Instance was done because Generics has removed the generic version of Exists from several collection types, some of which this library has a usage for.</remarks>
+		/// <remarks>This was done because Generics has removed the generic version of Exists from several collection types, some of which this library has a usage for.</remarks>
 		public static bool Exists<T>(ICollection<T> collection, Predicate<T> match)
 		{
 			foreach (T item in collection)
@@ -214,7 +214,7 @@ namespace LorvoRia.Utilities
 		/// <param name="collection">Collection to search.</param>
 		/// <param name="match">Condition to search for.</param>
 		/// <returns>The first element that matches the conditions defined by the specified predicate, if found; otherwise, the default value for type T.</returns>
-		/// <remarks>Instance was done because Generics has removed the generic version of Exists from several collection types, some of which this library has a usage for.</remarks>
+		/// <remarks>This was done because Generics has removed the generic version of Exists from several collection types, some of which this library has a usage for.</remarks>
 		public static T Find<T>(ICollection<T> collection, Predicate<T> match)
 		{
 			foreach (T item in collection)

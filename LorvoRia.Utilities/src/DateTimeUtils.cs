@@ -12,23 +12,23 @@ namespace LorvoRia.Utilities {
 		/// Converts an Array of strings into a Type List and ensure Dates returned in 'CORRECT format' (namely .NET DateTime)
 		/// </summary>
 		public static List<DateTime> StringArrayToDateTimeTypedList(string[] dateArray) {
-			List<DateTime> types = null;
+			List<DateTime> dates = null;
 			// Only the first element is tested. When it is null or empty the result is an empty
 			// list; otherwise every element goes through Convert.ToDateTime, which throws
 			// FormatException on an entry it cannot parse.
 			if (dateArray.Length > 0 && !string.IsNullOrEmpty(dateArray[0])) {
 				Converter<string, DateTime> cvt = Convert.ToDateTime;
-				types = new List<string>(dateArray).ConvertAll<DateTime>(cvt);
+				dates = new List<string>(dateArray).ConvertAll<DateTime>(cvt);
 			} else {
-				types = new List<DateTime>();
+				dates = new List<DateTime>();
 			}
-			return types;
+			return dates;
 		}
 
 		public static bool IsDateTime(string dateString) {
 			bool validFormat = true;
 			try {
-				DateTime temp = DateTime.Parse(dateString);
+				DateTime.Parse(dateString);
 			}
 			catch (FormatException) {
 				validFormat = false;

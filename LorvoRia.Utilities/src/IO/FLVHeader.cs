@@ -30,8 +30,7 @@ namespace LorvoRia.Utilities.IO {
 			Dictionary<string, object> metadata = null;
 
 			using (System.IO.BinaryReader br = new BinaryReader(stream)) {
-				char[] sig = new char[3];
-				sig = br.ReadChars(3);
+				char[] sig = br.ReadChars(3);
 				signature = new string(sig);
 				if (signature != "FLV")
 					throw new InvalidOperationException("stream does not contain an .FLV file");
@@ -62,7 +61,6 @@ namespace LorvoRia.Utilities.IO {
 					case FLVHeaderTagType.Video:
 						break;
 					case FLVHeaderTagType.Meta:
-						long x = br.BaseStream.Position;
 						evt = (string)ReadAMFData(br); // should be "onMetaData".
 
 						// The second value must decode to a Dictionary<string, object>, which is
@@ -152,14 +150,14 @@ namespace LorvoRia.Utilities.IO {
 		/// followed by the ObjectEnd marker.
 		/// </summary>
 		private object ReadAMFObject(BinaryReader br) {
-			Dictionary<string, object> evt = new Dictionary<string, object>();
+			Dictionary<string, object> pairs = new Dictionary<string, object>();
 			while (true) {
 				string key = (string)this.ReadAMFString(br);
 				AMFDataType dataType = (AMFDataType)br.ReadByte();
 				if (key.Length == 0 && dataType == AMFDataType.ObjectEnd) {
-					return evt;
+					return pairs;
 				}
-				evt.Add(key, this.ReadAMFData(br, dataType));
+				pairs.Add(key, this.ReadAMFData(br, dataType));
 			}
 		}
 
@@ -206,7 +204,7 @@ namespace LorvoRia.Utilities.IO {
 
 		private object ReadAMFDate(BinaryReader br) {
 			double timestampMs = (double)this.ReadAMFDouble(br);
-			int timeZone = EndianBinaryUtils.ReadUInt16(br, ByteOrder.BigEndian); // Alwayes UTC, according to the spec?
+			int timeZone = EndianBinaryUtils.ReadUInt16(br, ByteOrder.BigEndian); // Always UTC, according to the spec?
 			return MakeAMFDateTime(timestampMs, timeZone);
 		}
 

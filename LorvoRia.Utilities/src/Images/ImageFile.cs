@@ -165,8 +165,6 @@ namespace LorvoRia.Utilities.Images {
 		/// AsBitmap, or the two calls recurse forever.
 		/// </summary>
 		public virtual Bitmap AsBitmap() {
-			Bitmap bmp;
-
 			MemoryStream memStream = new MemoryStream();
 
 			ImageFile bmpData = ConvertTo(ImageFormat.Bmp);
@@ -174,8 +172,7 @@ namespace LorvoRia.Utilities.Images {
 			// Rewinds after Write so the Bitmap reads from the first byte.
 			memStream.Seek(0, System.IO.SeekOrigin.Begin);
 
-			bmp = new Bitmap(memStream);
-			return bmp;
+			return new Bitmap(memStream);
 		}
 		#endregion
 

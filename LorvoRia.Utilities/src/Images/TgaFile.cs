@@ -37,9 +37,9 @@ namespace LorvoRia.Utilities.Images {
 		public override ImageFile ConvertTo(ImageFormat toFormat) {
 			byte[] convertedData;
 
-			using (Bitmap bitma = AsBitmap())
+			using (Bitmap bitmap = AsBitmap())
 			using (MemoryStream outMs = new MemoryStream()) {
-				bitma.Save(outMs, toFormat);
+				bitmap.Save(outMs, toFormat);
 				convertedData = new byte[Convert.ToInt32(outMs.Length)];
 				// Rewinds after Save so Read copies from the first byte.
 				outMs.Seek(0, System.IO.SeekOrigin.Begin);
@@ -55,10 +55,7 @@ namespace LorvoRia.Utilities.Images {
 		/// through the base AsBitmap.
 		/// </summary>
 		public override Bitmap AsBitmap() {
-			Bitmap bitma;
-			MemoryStream inMs = new MemoryStream(this.Data);
-			bitma = TgaConverter.LoadTGA(inMs);
-			return bitma;
+			return TgaConverter.LoadTGA(new MemoryStream(this.Data));
 		}
 
 		/// <summary>

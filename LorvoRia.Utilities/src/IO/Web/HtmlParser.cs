@@ -25,7 +25,7 @@ namespace LorvoRia.Utilities.IO.Web
         {
             // The field count is the length of fieldIndexes, and duplicates count twice, so {1,1}
             // can never fill both slots and every row returns null.
-            _intFieldCount = fieldIndexes.GetUpperBound(0) + 1;
+            _intFieldCount = fieldIndexes.Length;
             _fieldIndexes = fieldIndexes;
             using (StreamReader iStream = new StreamReader(htmlStream))
             {
