@@ -146,25 +146,14 @@ namespace LorvoRia.Utilities.IO {
 		}
 
 		/// <summary>
-		/// An object has no count: its key, type marker and value triples run up to an empty key
-		/// followed by the ObjectEnd marker.
+		/// An object has no count, so only the end marker ends its pairs.
 		/// </summary>
 		private object ReadAMFObject(BinaryReader br) {
-			Dictionary<string, object> pairs = new Dictionary<string, object>();
-			while (true) {
-				string key = (string)this.ReadAMFString(br);
-				AMFDataType dataType = (AMFDataType)br.ReadByte();
-				if (key.Length == 0 && dataType == AMFDataType.ObjectEnd) {
-					return pairs;
-				}
-				pairs.Add(key, this.ReadAMFData(br, dataType));
-			}
+			return ReadAMFPairs(br, new Dictionary<string, object>(), int.MaxValue);
 		}
 
 		/// <summary>
-		/// Reads a 32-bit count, then up to that many key, type marker and value triples into a
-		/// dictionary, stopping early at an empty key followed by the ObjectEnd marker; a repeated
-		/// key throws ArgumentException from Add.
+		/// Reads a 32-bit count, then up to that many pairs.
 		/// </summary>
 		private object ReadAMFMixedArray(BinaryReader br) {
 			int arraylen = EndianBinaryUtils.ReadInt32(br, ByteOrder.BigEndian);
@@ -172,7 +161,16 @@ namespace LorvoRia.Utilities.IO {
 			// dictionary up front.
 			int capacity = (int)System.Math.Min((long)arraylen, RemainingBytes(br));
 			Dictionary<string, object> pairs = new Dictionary<string, object>(capacity/*initial capacity*/);
-			for (int x = 0; x < arraylen; x++) {
+			return ReadAMFPairs(br, pairs, arraylen);
+		}
+
+		/// <summary>
+		/// Reads up to count key, type marker and value triples into pairs, stopping early at an
+		/// empty key followed by the ObjectEnd marker; a repeated key throws ArgumentException from
+		/// Add.
+		/// </summary>
+		private Dictionary<string, object> ReadAMFPairs(BinaryReader br, Dictionary<string, object> pairs, int count) {
+			for (int x = 0; x < count; x++) {
 				string key = (string)this.ReadAMFString(br);
 				AMFDataType dataType = (AMFDataType)br.ReadByte();
 				if (key.Length == 0 && dataType == AMFDataType.ObjectEnd) {
