@@ -28,24 +28,13 @@ namespace LorvoRia.Utilities.Performance {
 		}
 
 		public void StartTimer() {
-			// One reading of the clock for every part. A new start clears an earlier Stop or
-			// Reset, so GetTime reports the running time.
-			DateTime dtNow = System.DateTime.Now;
-			_StartTime =
-				dtNow.Hour * 60 * 60 * 1000 +
-				dtNow.Minute * 60 * 1000 +
-				dtNow.Second * 1000 +
-				dtNow.Millisecond;
+			// A new start clears an earlier Stop or Reset, so GetTime reports the running time.
+			_StartTime = MillisecondsSinceMidnight();
 			_StopTime = 0;
 		}
 
 		public void Stop() {
-			DateTime dtNow = System.DateTime.Now;
-			_StopTime =
-				dtNow.Hour * 60 * 60 * 1000 +
-				dtNow.Minute * 60 * 1000 +
-				dtNow.Second * 1000 +
-				dtNow.Millisecond;
+			_StopTime = MillisecondsSinceMidnight();
 		}
 
 		public void Reset() {
@@ -56,12 +45,8 @@ namespace LorvoRia.Utilities.Performance {
 		public string GetTime() {
 			int iNow;
 			float fElapsed;
-			DateTime dtNow = System.DateTime.Now;
 
-			iNow = dtNow.Hour * 60 * 60 * 1000 +
-				   dtNow.Minute * 60 * 1000 +
-				   dtNow.Second * 1000 +
-				   dtNow.Millisecond;
+			iNow = MillisecondsSinceMidnight();
 
 			// A StopTime of 0 means Stop has not been called since the start, so the time elapsed up
 			// to now is returned. Example: a start at 10:00:00.250 is 36000250 ms; stopping at
@@ -77,6 +62,17 @@ namespace LorvoRia.Utilities.Performance {
 				fElapsed += 24 * 60 * 60;
 			}
 			return fElapsed.ToString();
+		}
+
+		/// <summary>
+		/// The local time of day in milliseconds, from one reading of the clock.
+		/// </summary>
+		private static int MillisecondsSinceMidnight() {
+			DateTime dtNow = System.DateTime.Now;
+			return dtNow.Hour * 60 * 60 * 1000 +
+				   dtNow.Minute * 60 * 1000 +
+				   dtNow.Second * 1000 +
+				   dtNow.Millisecond;
 		}
 	}
 }
