@@ -50,15 +50,16 @@ namespace LorvoRia.Utilities.IO.Web
                 return null;
 
             Match RowRegexMatch = _RowRegexMatches[intLastMatchIndex + 1];
+            MatchCollection fieldMatches = _FieldRegex.Matches(RowRegexMatch.Value);
             // A row with no field matches is consumed and returns null, so the next call sees the
             // next row.
-            if (_FieldRegex.Matches(RowRegexMatch.Value).Count == 0)
+            if (fieldMatches.Count == 0)
             {
                 intLastMatchIndex++;
                 return null;
             }
 
-            foreach (Match FieldMatch in _FieldRegex.Matches(RowRegexMatch.Value))
+            foreach (Match FieldMatch in fieldMatches)
             {
                 // If this field is something we want to keep
                 if (Array.IndexOf<int>(_fieldIndexes, intTdCount) != -1)
